@@ -127,7 +127,7 @@ namespace Net.Tortevik.Destination.S3
 							amazonS3ConfigForTransferUtility.ServiceURL =
 								String.Format("{0}://{1}", config.UseSsl ? "https" : "http", endpoint.Endpoint);
 							
-							IAmazonS3 amazonS3ClientForTransferUtility2 = Amazon.AWSClientFactory.CreateAmazonS3Client(config.AccessKey, config.SecretKey, amazonS3ConfigForTransferUtility);
+							IAmazonS3 amazonS3ClientForTransferUtility2 = new AmazonS3Client(config.AccessKey, config.SecretKey, amazonS3ConfigForTransferUtility);
 							_transferUtility = new TransferUtility(amazonS3ClientForTransferUtility2);
 						}
 					}
