@@ -22,8 +22,6 @@ namespace Net.Tortevik.Destination.Core
 
 	public abstract class DestinationConfigurationBase : IDestinationConfiguration
 	{
-		private IConfigurationInfo<IDestinationConfiguration> _configurationInfo;
-
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		protected DestinationConfigurationBase() : this(Guid.NewGuid())
@@ -34,6 +32,8 @@ namespace Net.Tortevik.Destination.Core
 		{
 			DestinationId = destinationId;
 			JobDescription = new JobDescription();
+			// Made with the configuration, so that it hears each change before any destination does.
+			ConfigurationInfo = DoCreateConfigurationInfo();
 		}
 
 		public Guid DestinationId { get; protected set; }
@@ -41,10 +41,7 @@ namespace Net.Tortevik.Destination.Core
 		public IJobDescription JobDescription { get; set; }
 		public KeepInfo KeepInfo { get; set; }
 
-		public IConfigurationInfo<IDestinationConfiguration> ConfigurationInfo
-		{
-			get { return _configurationInfo ?? (_configurationInfo = DoCreateConfigurationInfo()); }
-		}
+		public IConfigurationInfo<IDestinationConfiguration> ConfigurationInfo { get; private set; }
 
 		public IBackupDestination CreateDestination()
 		{
