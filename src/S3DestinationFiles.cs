@@ -549,9 +549,7 @@ namespace Net.Tortevik.Destination.S3
 
         protected override IRemoteFileInfo[] DoSearch(string path, string searchPattern)
         {
-            // Dots in the search path are swapped for underscores before it is used as the listing
-            // prefix. Keys are therefore matched against that altered prefix.
-            path = UpdatePath(path).Replace('.', '_');
+            path = UpdatePath(path);
             // A null root becomes empty, so the StartsWith and Length calls below have a string to
             // work on.
             var remotePath = GetPath() ?? string.Empty;
