@@ -40,7 +40,7 @@ namespace Net.Tortevik.Destination.CommonControls.Components
 	/// </summary>
 	public class IconWithTooltip : Control
 	{
-		private readonly ToolTip _toolTip = new ToolTip();
+		private readonly ToolTip _toolTip = new ToolTip { ShowAlways = true };
 		private string _tooltipText;
 
 		public string TooltipTitle
