@@ -25,7 +25,8 @@ namespace Net.Tortevik.Destination.S3.Example
 		[STAThread]
 		private static int Main(string[] args)
 		{
-			if (args.Length == 0)
+			var commands = new[] { "check", "configure", "test", "upload", "exists", "search", "verify", "delete" };
+			if (args.Length == 0 || !commands.Contains(args[0]))
 			{
 				Console.Error.WriteLine(Usage);
 				return 2;
@@ -116,13 +117,10 @@ namespace Net.Tortevik.Destination.S3.Example
 						return 0;
 					case "verify":
 						return Verify(files, new FileInfo(arguments[0]), arguments.Count > 1 ? arguments[1] : Path.GetFileName(arguments[0]));
-					case "delete":
+					default: // delete
 						files.DeleteFile(arguments.Single());
 						Console.WriteLine("{0} deleted", arguments[0]);
 						return 0;
-					default:
-						Console.Error.WriteLine(Usage);
-						return 2;
 				}
 			}
 			finally
