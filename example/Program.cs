@@ -45,9 +45,10 @@ namespace Net.Tortevik.Destination.S3.Example
 			{
 				return Run(args[0], arguments, destination);
 			}
-			catch (DestinationException e)
+			catch (Exception e)
 			{
-				Console.Error.WriteLine("Error {0}: {1}", e.Code, e.Message);
+				var destinationError = e as DestinationException;
+				Console.Error.WriteLine("Error{0}: {1}", destinationError != null ? " " + destinationError.Code : "", e.Message);
 				for (Exception inner = e.InnerException; inner != null; inner = inner.InnerException)
 				{
 					Console.Error.WriteLine("  {0}", inner.Message);

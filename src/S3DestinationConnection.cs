@@ -34,25 +34,18 @@ namespace Net.Tortevik.Destination.S3
 		{
 			S3DestinationConfiguration config = (this.Destination.Configuration as S3DestinationConfiguration);
 
-			try
+			// Reading S3Transfer builds the client, which may itself create the bucket when its
+			// location lookup returns not found.
+			TransferUtility utility = S3Transfer;
+			ListBucketsResponse bucketList = utility.S3Client.ListBuckets();
+			S3Bucket s3Bucket = bucketList.Buckets.FirstOrDefault(x => x.BucketName == config.Bucket);
+			if (s3Bucket == null)
 			{
-				// Reading S3Transfer builds the client, which may itself create the bucket when its
-				// location lookup returns not found.
-				TransferUtility utility = S3Transfer;
-				ListBucketsResponse bucketList = utility.S3Client.ListBuckets();
-				S3Bucket s3Bucket = bucketList.Buckets.FirstOrDefault(x => x.BucketName == config.Bucket);
-				if (s3Bucket == null)
+				PutBucketRequest putBucketRequest = new PutBucketRequest()
 				{
-					PutBucketRequest putBucketRequest = new PutBucketRequest()
-					{
-						BucketName = config.Bucket,
-					};
-					utility.S3Client.PutBucket(putBucketRequest);
-				}
-			}
-			catch (AmazonS3Exception ex)
-			{
-				throw new DestinationException(MessageCodes.AS3InitializationError, LocalStrings.S3DestinationExceptionMessage, ex);
+					BucketName = config.Bucket,
+				};
+				utility.S3Client.PutBucket(putBucketRequest);
 			}
 		}
 

@@ -143,12 +143,13 @@ namespace Net.Tortevik.Destination.S3.Tests
 		}
 
 		[Fact]
-		public void AWrongAccessKeyEndsInADestinationException()
+		public void TheTestWithAWrongAccessKeyEndsInTheTestErrorWithTheS3Refusal()
 		{
 			S3DestinationConfiguration configuration = S3Setup.NewConfiguration(accessKey: "WRONG");
 
 			var error = Assert.Throws<DestinationException>(() => configuration.CreateDestination().Test.Test());
-			Assert.Equal(MessageCodes.AS3InitializationError, error.Code);
+			Assert.Equal(MessageCodes.TestError, error.Code);
+			Assert.IsType<AmazonS3Exception>(error.InnerException);
 		}
 	}
 }
