@@ -43,6 +43,13 @@ namespace Net.Tortevik.Destination.S3.Tests
 			return (T)_form.Controls.Find(name, true).Single();
 		}
 
+		private void ClickTheAdvancedSettingsLink()
+		{
+			var link = Find<LinkLabel>("advancedSettingsLinkLabel");
+			typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+		}
+
 		[Fact]
 		public void TypedValuesReachTheConfigurationAndTheLinkOpensTheAdvancedSettings()
 		{
@@ -51,9 +58,7 @@ namespace Net.Tortevik.Destination.S3.Tests
 			Find<TextBox>("accessKeyTextBox").Text = "key";
 			Find<TextBox>("secretKeyTextBox").Text = "secret";
 			Find<TextBox>("bucketTextBox").Text = "my-bucket";
-			var link = Find<LinkLabel>("advancedSettingsLinkLabel");
-			typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+			ClickTheAdvancedSettingsLink();
 			Assert.True(Find<GroupBox>("advancedSettingsGroupBox").Visible);
 			Find<TextBox>("pathTextBox").Text = "daily";
 			Find<CheckBox>("serverSideEncryptionCheckBox").Checked = true;
@@ -62,6 +67,23 @@ namespace Net.Tortevik.Destination.S3.Tests
 				new[] { _configuration.AccessKey, _configuration.SecretKey, _configuration.Bucket, _configuration.Path });
 			Assert.True(_configuration.ServerSideEncryption);
 			Assert.Equal('*', Find<TextBox>("secretKeyTextBox").PasswordChar);
+		}
+
+		[Fact]
+		public void TheAdvancedSettingsKeepTheHeightOfTheirContentOverRepeatedClicks()
+		{
+			Show();
+			var group = Find<GroupBox>("advancedSettingsGroupBox");
+			var content = Find<Control>("advancedSettingsPanel");
+
+			for (int click = 0; click < 3; click++)
+			{
+				ClickTheAdvancedSettingsLink();
+				for (int i = 0; i < 10; i++) Application.DoEvents();
+			}
+
+			Assert.True(group.Visible);
+			Assert.InRange(group.Height, content.Height, content.Height + 60);
 		}
 
 		[Fact]
