@@ -262,17 +262,17 @@ namespace Net.Tortevik.Destination.S3
                 if (e.RemovedMessage.Code == "accessKey")
                 {
                     accessKeyIconTooltipWarn.Visible = false;
-                    accessKeyIconTooltipWarn.Text = String.Empty;
+                    accessKeyIconTooltipWarn.TooltipText = String.Empty;
                 }
                 else if (e.RemovedMessage.Code == "secretKey")
                 {
                     secretKeyIconTooltipWarn.Visible = false;
-                    secretKeyIconTooltipWarn.Text = String.Empty;
+                    secretKeyIconTooltipWarn.TooltipText = String.Empty;
                 }
                 else if (e.RemovedMessage.Code == "bucket")
                 {
                     bucketKeyIconTooltipWarn.Visible = false;
-                    bucketKeyIconTooltipWarn.Text = String.Empty;
+                    bucketKeyIconTooltipWarn.TooltipText = String.Empty;
                 }
             }
         }
