@@ -116,6 +116,11 @@ namespace Net.Tortevik.Destination.S3
 								}
 								else throw;
 							}
+							finally
+							{
+								// The lookup client is needed only until the endpoint is known.
+								amazonS3ClientForTransferUtility.Dispose();
+							}
 
 							AmazonS3Config amazonS3ConfigForTransferUtility = new AmazonS3Config();
 							// The region is matched by system name against the location
@@ -142,8 +147,12 @@ namespace Net.Tortevik.Destination.S3
 			if ((destination != null) && (e.PropertyName == "Configuration"))
 			{
 				// A new configuration may change credentials or bucket, so the cached utility is
-				// dropped without disposal and rebuilt on next use.
-				_transferUtility = null;
+				// dropped without disposal and rebuilt on next use; the lock waits for a build in
+				// progress, so a utility built from the old configuration is not kept.
+				lock (_syncRoot)
+				{
+					_transferUtility = null;
+				}
 			}
 		}
 	}
