@@ -71,8 +71,9 @@ namespace Net.Tortevik.Destination.S3
 				}
 				else
 				{
-					// A failed check adds only the new message; a different bucket message from an
-					// earlier check is not removed here.
+					// A failed check replaces a different bucket message from an earlier check with
+					// the new one.
+					foreach (IConsistencyMessage message in Messages.Where(x => x.Code == ConsistencyCodeBucket && x != bucketMessage).ToList()) RemoveMessage(message);
 					if (bucketMessage != null) AddMessage(bucketMessage);
 				}
 
@@ -92,8 +93,8 @@ namespace Net.Tortevik.Destination.S3
 		
 		/// <summary>
 		/// Rules are checked in order and the first failure wins: empty, length 3 to 255, first
-		/// character a letter or digit, no dotted IPv4 part, then only letters, digits, '.', '-'
-		/// and '_'.
+		/// character a letter or digit, no dotted IPv4 part, then only ASCII letters, digits, '.',
+		/// '-' and '_'.
 		/// </summary>
 		private Boolean ValidateBucketName(String bucketName, out IConsistencyMessage message)
 		{
@@ -120,9 +121,9 @@ namespace Net.Tortevik.Destination.S3
 				message = IpInBucketNameMessage;
 				return false;
 			}
-			// Char.IsLetter and Char.IsDigit accept Unicode letters and digits and upper case, not
-			// only ASCII.
-			Boolean validChars = bucketName.All(x => Char.IsLetter(x) || Char.IsDigit(x) || ExtCharsOfBucketName.Contains(x));
+			// Char.IsLetter and Char.IsDigit accept Unicode letters and digits, so the character is
+			// also kept to ASCII; upper case passes.
+			Boolean validChars = bucketName.All(x => (x < 128 && (Char.IsLetter(x) || Char.IsDigit(x))) || ExtCharsOfBucketName.Contains(x));
 			if (!validChars)
 			{
 				message = CharsOfBucketNameMessage;

@@ -49,13 +49,13 @@ namespace Net.Tortevik.Destination.S3.Tests
 		}
 
 		[Fact]
-		public void AValidBucketClearsEveryEarlierBucketMessage()
+		public void ANewBucketMessageReplacesTheEarlierOneAndAValidBucketClearsIt()
 		{
 			var configuration = new S3DestinationConfiguration { AccessKey = "key", SecretKey = "secret" };
 			IBackupDestination destination = configuration.CreateDestination();
 			Check(configuration, destination);
 			configuration.Bucket = "ab";
-			Assert.Equal(2, Check(configuration, destination).Count);
+			Assert.Same(S3DestinationConsistency.LengthBucketNameMessage, Check(configuration, destination).Single());
 
 			configuration.Bucket = "my-bucket";
 			Assert.Empty(Check(configuration, destination));
