@@ -89,14 +89,14 @@ namespace Net.Tortevik.Destination.S3
 							{
 								GetBucketLocationResponse getBucketLocationResponse = amazonS3ClientForTransferUtility.GetBucketLocation(getBucketLocationRequest);
 								// An empty location constraint is treated as "US".
-								var location = String.IsNullOrEmpty(getBucketLocationResponse.Location.Value) ? "US" : getBucketLocationResponse.Location.Value;
+								var location = String.IsNullOrEmpty(getBucketLocationResponse.Location.Value) ? S3Endpoint.EndpointLocationUs : getBucketLocationResponse.Location.Value;
 								endpoint = S3Endpoint.Items.FirstOrDefault(x => x.LocationConstraint == location);
 								if (endpoint == null)
 								{
 									string message = String.Format(LocalStrings.S3BucketLocationNotFound2, config.Bucket, getBucketLocationResponse.Location);
 									// A location with no matching endpoint entry is reported as
-									// error 4001 instead of falling back to a default.
-									throw new DestinationException(4001, message, false);
+									// an initialization error instead of falling back to a default.
+									throw new DestinationException(MessageCodes.AS3InitializationError, message, false);
 								}
 							}
 							catch (AmazonS3Exception ex)
@@ -112,7 +112,7 @@ namespace Net.Tortevik.Destination.S3
 									};
 									amazonS3ClientForTransferUtility.PutBucket(putBucketRequest);
 
-									endpoint = S3Endpoint.Items.First(x => x.LocationConstraint == "US");
+									endpoint = S3Endpoint.Items.First(x => x.LocationConstraint == S3Endpoint.EndpointLocationUs);
 								}
 								else throw;
 							}

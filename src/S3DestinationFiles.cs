@@ -128,12 +128,12 @@ namespace Net.Tortevik.Destination.S3
                 }
                 else
                 {
-                    throw new DestinationException(4003, LocalStrings.S3DestinationExceptionMessage, ex);
+                    throw new DestinationException(MessageCodes.FileExistsError, LocalStrings.S3DestinationExceptionMessage, ex);
                 }
             }
             catch (Exception ex)
             {
-                throw new DestinationException(4003, LocalStrings.S3DestinationExceptionMessage, ex);
+                throw new DestinationException(MessageCodes.FileExistsError, LocalStrings.S3DestinationExceptionMessage, ex);
             }
 
             return result;
@@ -179,9 +179,9 @@ namespace Net.Tortevik.Destination.S3
                 // constructor.
                 if (ex.StatusCode == HttpStatusCode.Forbidden)
                 {
-                    throw new DestinationException(4004, LocalStrings.S3DestinationExceptionMessage, ex, false);
+                    throw new DestinationException(MessageCodes.UploadFileError, LocalStrings.S3DestinationExceptionMessage, ex, false);
                 }
-                throw new DestinationException(4004, LocalStrings.S3DestinationExceptionMessage, ex);
+                throw new DestinationException(MessageCodes.UploadFileError, LocalStrings.S3DestinationExceptionMessage, ex);
             }
             catch (DestinationException ex)
             {
@@ -191,7 +191,7 @@ namespace Net.Tortevik.Destination.S3
             catch (Exception ex)
             {
                 Log.Error("DoUploadFile: Failed to uploading file", ex);
-                throw new DestinationException(4004, LocalStrings.S3DestinationExceptionMessage, ex);
+                throw new DestinationException(MessageCodes.UploadFileError, LocalStrings.S3DestinationExceptionMessage, ex);
             }
         }
 
@@ -260,7 +260,7 @@ namespace Net.Tortevik.Destination.S3
                 })
                 {
                     // Up to four parts upload at once unless the configuration sets another value.
-                    MaxConcurrentTasks = config.MaxConcurrentUploads ?? 4,
+                    MaxConcurrentTasks = config.MaxConcurrentUploads ?? S3DestinationConfiguration.DefaultMaxConcurrentUploads,
                     OnCreateTask = (queue, i) =>
                         {
                             var storageConfig = queue.Source.Destination.Configuration as S3DestinationConfiguration;
@@ -356,7 +356,7 @@ namespace Net.Tortevik.Destination.S3
                                                      new string(arg3.UploadId.Take(4).ToArray()),
                                                      new string(arg3.UploadId.Reverse().Take(4).ToArray())), arg3.PartNumber),
                                             ex);
-                                        throw new DestinationException(4004, message, ex, false);
+                                        throw new DestinationException(MessageCodes.UploadFileError, message, ex, false);
                                     }
                                 }
                             }
@@ -364,7 +364,7 @@ namespace Net.Tortevik.Destination.S3
                             // exception, for example when UploadPart returns null.
                             if (uploadResponse == null)
                             {
-                                throw new DestinationException(4004, string.Format(LocalStrings.FilePartUploadNullResponseErrorMessage1, arg3.PartNumber), false);
+                                throw new DestinationException(MessageCodes.UploadFileError, string.Format(LocalStrings.FilePartUploadNullResponseErrorMessage1, arg3.PartNumber), false);
                             }
 
                             var responseEtag = new PartETag(uploadResponse.PartNumber, uploadResponse.ETag);
@@ -538,7 +538,7 @@ namespace Net.Tortevik.Destination.S3
             }
             catch (Exception ex)
             {
-                throw new DestinationException(4005, LocalStrings.S3DestinationExceptionMessage, ex);
+                throw new DestinationException(MessageCodes.DeleteFileError, LocalStrings.S3DestinationExceptionMessage, ex);
             }
         }
 
@@ -612,13 +612,13 @@ namespace Net.Tortevik.Destination.S3
             {
                 var errorMessage = string.Format(LocalStrings.S3ListObjectsErrorMessage, destinationPath);
                 Destination.Logger.LogError(errorMessage);
-                throw new DestinationException(4006, LocalStrings.S3DestinationExceptionMessage, ex, false);
+                throw new DestinationException(MessageCodes.SearchFilesError, LocalStrings.S3DestinationExceptionMessage, ex, false);
             }
             catch (Exception ex)
             {
                 var errorMessage = string.Format(LocalStrings.S3ListObjectsErrorMessage, destinationPath);
                 Destination.Logger.LogError(errorMessage);
-                throw new DestinationException(4006, LocalStrings.S3DestinationExceptionMessage, ex);
+                throw new DestinationException(MessageCodes.SearchFilesError, LocalStrings.S3DestinationExceptionMessage, ex);
             }
 
             return result.ToArray();
@@ -698,7 +698,7 @@ namespace Net.Tortevik.Destination.S3
             }
             catch (Exception ex)
             {
-                throw new DestinationException(4007, LocalStrings.S3DestinationExceptionMessage, ex);
+                throw new DestinationException(MessageCodes.VerifyFilesError, LocalStrings.S3DestinationExceptionMessage, ex);
             }
 
             return result;
