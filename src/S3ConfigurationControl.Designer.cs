@@ -48,7 +48,7 @@ namespace Net.Tortevik.Destination.S3
             this.advancedSettingsGroupBox = new System.Windows.Forms.GroupBox();
             this.flowLayoutPanel5 = new System.Windows.Forms.FlowLayoutPanel();
             this.advancedSettingsPanel = new System.Windows.Forms.TableLayoutPanel();
-            this.pathLavel = new System.Windows.Forms.Label();
+            this.pathLabel = new System.Windows.Forms.Label();
             this.storageClassLabel = new System.Windows.Forms.Label();
             this.storageClassComboBox = new System.Windows.Forms.ComboBox();
             this.pathTextBox = new System.Windows.Forms.TextBox();
@@ -314,7 +314,7 @@ namespace Net.Tortevik.Destination.S3
             this.advancedSettingsPanel.ColumnCount = 2;
             this.advancedSettingsPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.advancedSettingsPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
-            this.advancedSettingsPanel.Controls.Add(this.pathLavel, 0, 0);
+            this.advancedSettingsPanel.Controls.Add(this.pathLabel, 0, 0);
             this.advancedSettingsPanel.Controls.Add(this.storageClassLabel, 0, 1);
             this.advancedSettingsPanel.Controls.Add(this.storageClassComboBox, 1, 1);
             this.advancedSettingsPanel.Controls.Add(this.pathTextBox, 1, 0);
@@ -329,15 +329,15 @@ namespace Net.Tortevik.Destination.S3
             this.advancedSettingsPanel.Size = new System.Drawing.Size(362, 76);
             this.advancedSettingsPanel.TabIndex = 7;
             // 
-            // pathLavel
+            // pathLabel
             // 
-            this.pathLavel.Anchor = System.Windows.Forms.AnchorStyles.Right;
-            this.pathLavel.AutoSize = true;
-            this.pathLavel.Location = new System.Drawing.Point(45, 6);
-            this.pathLavel.Name = "pathLavel";
-            this.pathLavel.Size = new System.Drawing.Size(32, 13);
-            this.pathLavel.TabIndex = 8;
-            this.pathLavel.Text = "Path:";
+            this.pathLabel.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.pathLabel.AutoSize = true;
+            this.pathLabel.Location = new System.Drawing.Point(45, 6);
+            this.pathLabel.Name = "pathLabel";
+            this.pathLabel.Size = new System.Drawing.Size(32, 13);
+            this.pathLabel.TabIndex = 8;
+            this.pathLabel.Text = "Path:";
             // 
             // storageClassLabel
             // 
@@ -544,7 +544,7 @@ namespace Net.Tortevik.Destination.S3
         private System.Windows.Forms.GroupBox advancedSettingsGroupBox;
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel5;
         private System.Windows.Forms.TableLayoutPanel advancedSettingsPanel;
-        private System.Windows.Forms.Label pathLavel;
+        private System.Windows.Forms.Label pathLabel;
         private System.Windows.Forms.Label storageClassLabel;
         private System.Windows.Forms.ComboBox storageClassComboBox;
         private System.Windows.Forms.TextBox pathTextBox;

@@ -19,7 +19,7 @@ namespace Net.Tortevik.Destination.S3
 		/// </summary>
 		private const int DefaultTimeout = 14400000;
 		public const byte DefaultMaxConcurrentUploads = 4;
-		public const int DefaultChinkSize = 16;
+		public const int DefaultChunkSize = 16;
 
 		public S3DestinationConfiguration()
 		{
@@ -234,7 +234,7 @@ namespace Net.Tortevik.Destination.S3
 
 		/// <summary>
 		/// Null means no value was chosen; the constants DefaultMaxConcurrentUploads and
-		/// DefaultChinkSize are not applied here.
+		/// DefaultChunkSize are not applied here.
 		/// </summary>
 		private Byte? _maxConcurrentUploads;
 		[XmlAttribute("MaxConcurrentUploads")]

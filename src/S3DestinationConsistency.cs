@@ -13,7 +13,7 @@ namespace Net.Tortevik.Destination.S3
 	/// </summary>
 	public class S3DestinationConsistency : DestinationConsistencyBase
 	{
-		private const int MinBucketLenght = 3;
+		private const int MinBucketLength = 3;
 		private const int MaxBucketLength = 255;
 		public const String ConsistencyCodeBucket = "bucket";
 		public const String ConsistencyCodeAccessKey = "accessKey";
@@ -104,7 +104,7 @@ namespace Net.Tortevik.Destination.S3
 				return false;
 			}
 
-			if (bucketName.Length < MinBucketLenght || bucketName.Length > MaxBucketLength)
+			if (bucketName.Length < MinBucketLength || bucketName.Length > MaxBucketLength)
 			{
 				message = LengthBucketNameMessage;
 				return false;
@@ -162,7 +162,7 @@ namespace Net.Tortevik.Destination.S3
 			{
 				return _firstCharacterBucketNameMessage ??
 					(_firstCharacterBucketNameMessage = new DefaultConsistencyMessage(
-						ConsistencyCodeBucket, ConsistencyType.Error, LocalStrings.ConsistensyBucketFirstCharMessage, 2));
+						ConsistencyCodeBucket, ConsistencyType.Error, LocalStrings.ConsistencyBucketFirstCharMessage, 2));
 			}
 		}
 		public static IConsistencyMessage IpInBucketNameMessage

@@ -154,7 +154,7 @@ namespace Net.Tortevik.Destination.S3
             // 16 megabytes to parallelize uploads. The number to be used here can be a user config
             // Amazon S3 uses 8 Megabytes in their FileExplorer application.
             // Let us limit it to 16 megabytes for now.
-            var partSize = (config.ChunkSize.HasValue ? Math.Max(config.ChunkSize.Value, 8) : 16) * 1024 * 1024;
+            var partSize = (config.ChunkSize.HasValue ? Math.Max(config.ChunkSize.Value, 8) : S3DestinationConfiguration.DefaultChunkSize) * 1024 * 1024;
             var connection = GetS3Connection();
 
             try
