@@ -79,7 +79,7 @@ namespace Net.Tortevik.Destination.S3
 							S3DestinationConfiguration config = (this.Destination.Configuration as S3DestinationConfiguration);
 							// The location lookup goes through a US East client because the
 							// bucket's region is not yet known.
-							AmazonS3Client amazonS3ClientForTransferUtility = new AmazonS3Client(config.AccessKey, config.SecretKey, Amazon.RegionEndpoint.USEast1);
+							AmazonS3Client locationClient = new AmazonS3Client(config.AccessKey, config.SecretKey, Amazon.RegionEndpoint.USEast1);
 							GetBucketLocationRequest getBucketLocationRequest = new GetBucketLocationRequest()
 							{
 								BucketName = config.Bucket,
@@ -87,7 +87,7 @@ namespace Net.Tortevik.Destination.S3
 							S3Endpoint endpoint;
 							try
 							{
-								GetBucketLocationResponse getBucketLocationResponse = amazonS3ClientForTransferUtility.GetBucketLocation(getBucketLocationRequest);
+								GetBucketLocationResponse getBucketLocationResponse = locationClient.GetBucketLocation(getBucketLocationRequest);
 								// An empty location constraint is treated as "US".
 								var location = String.IsNullOrEmpty(getBucketLocationResponse.Location.Value) ? S3Endpoint.EndpointLocationUs : getBucketLocationResponse.Location.Value;
 								endpoint = S3Endpoint.Items.FirstOrDefault(x => x.LocationConstraint == location);
@@ -110,7 +110,7 @@ namespace Net.Tortevik.Destination.S3
 										BucketName = config.Bucket,
 										BucketRegion = S3Region.US,
 									};
-									amazonS3ClientForTransferUtility.PutBucket(putBucketRequest);
+									locationClient.PutBucket(putBucketRequest);
 
 									endpoint = S3Endpoint.Items.First(x => x.LocationConstraint == S3Endpoint.EndpointLocationUs);
 								}
@@ -119,7 +119,7 @@ namespace Net.Tortevik.Destination.S3
 							finally
 							{
 								// The lookup client is needed only until the endpoint is known.
-								amazonS3ClientForTransferUtility.Dispose();
+								locationClient.Dispose();
 							}
 
 							AmazonS3Config amazonS3ConfigForTransferUtility = new AmazonS3Config();
@@ -132,8 +132,8 @@ namespace Net.Tortevik.Destination.S3
 							amazonS3ConfigForTransferUtility.ServiceURL =
 								String.Format("{0}://{1}", config.UseSsl ? "https" : "http", endpoint.Endpoint);
 							
-							IAmazonS3 amazonS3ClientForTransferUtility2 = new AmazonS3Client(config.AccessKey, config.SecretKey, amazonS3ConfigForTransferUtility);
-							_transferUtility = new TransferUtility(amazonS3ClientForTransferUtility2);
+							IAmazonS3 transferClient = new AmazonS3Client(config.AccessKey, config.SecretKey, amazonS3ConfigForTransferUtility);
+							_transferUtility = new TransferUtility(transferClient);
 						}
 					}
 				}

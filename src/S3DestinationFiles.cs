@@ -261,14 +261,14 @@ namespace Net.Tortevik.Destination.S3
                 {
                     // Up to four parts upload at once unless the configuration sets another value.
                     MaxConcurrentTasks = config.MaxConcurrentUploads ?? S3DestinationConfiguration.DefaultMaxConcurrentUploads,
-                    OnCreateTask = (queue, i) =>
+                    OnCreateTask = (queue, partNumber) =>
                         {
                             var storageConfig = queue.Source.Destination.Configuration as S3DestinationConfiguration;
 
                             UploadPartRequest uploadRequest;
-                            // Part numbers start at 1, so part i begins at (i - 1) * partSize.
+                            // Part numbers start at 1, so part n begins at (n - 1) * partSize.
                             // With 16 MB parts, part 3 starts at 33554432.
-                            var filePosition = (i - 1) * partSize;
+                            var filePosition = (partNumber - 1) * partSize;
                             // The last part is shorter than the others. For a 40 MB file with 16
                             // MB parts, part 3 carries 8 MB. Once the position passes the end of
                             // the file this value is zero or negative.
@@ -280,7 +280,7 @@ namespace Net.Tortevik.Destination.S3
                                     BucketName = storageConfig.Bucket,
                                     Key = fullRemotePath,
                                     UploadId = initResponse.UploadId,
-                                    PartNumber = i,
+                                    PartNumber = partNumber,
                                     FilePath = queue.Source.LocalFile.FullName,
                                     FilePosition = filePosition,
                                     PartSize = partialSize,
@@ -307,26 +307,26 @@ namespace Net.Tortevik.Destination.S3
                             }
                             return uploadRequest;
                         },
-                    OnExecuteTask = (queue, i, arg3) =>
+                    OnExecuteTask = (queue, partNumber, partRequest) =>
                         {
                             UploadPartResponse uploadResponse = null;
                             queue.Source.Log.Trace(
                                 "PutFileInPartials: uploader.OnExecuteTask run. Bucket: \"{0}\"; Key: \"{1}\"; UploadId: \"{2}\"; PartNumber: \"{3}\"",
-                                arg3.BucketName, arg3.Key, string.Format("{0}...{1}",
-                                    new string(arg3.UploadId.Take(4).ToArray()),
-                                    new string(arg3.UploadId.Reverse().Take(4).ToArray())), arg3.PartNumber);
+                                partRequest.BucketName, partRequest.Key, string.Format("{0}...{1}",
+                                    new string(partRequest.UploadId.Take(4).ToArray()),
+                                    new string(partRequest.UploadId.Reverse().Take(4).ToArray())), partRequest.PartNumber);
                             // Each part gets up to four attempts, 250 ms apart. Only the fourth
                             // failure is rethrown, and it ends up in OnTaskError.
                             for (var tryCounter = 0; tryCounter < 4; tryCounter++)
                             {
                                 try
                                 {
-                                    uploadResponse = queue.Source.Client.UploadPart(arg3);
+                                    uploadResponse = queue.Source.Client.UploadPart(partRequest);
                                     break;
                                 }
                                 catch (Exception ex)
                                 {
-                                    var message = string.Format(LocalStrings.FilePartUploadErrorMessage3, arg3.PartNumber, arg3.FilePosition, arg3.PartSize);
+                                    var message = string.Format(LocalStrings.FilePartUploadErrorMessage3, partRequest.PartNumber, partRequest.FilePosition, partRequest.PartSize);
                                     if (tryCounter < 3)
                                     {
                                         // Parts upload on parallel threads, so the warning and
@@ -337,13 +337,13 @@ namespace Net.Tortevik.Destination.S3
                                             queue.Source.Log.Trace(
                                                 string.Format
                                                     ("PutFileInPartials: uploader.OnExecuteTask error and try again... Bucket: \"{0}\"; Key: \"{1}\"; UploadId: \"{2}\"; PartNumber: \"{3}\"",
-                                                     arg3.BucketName, arg3.Key, string.Format("{0}...{1}",
-                                                         new string(arg3.UploadId.Take(4).ToArray()),
-                                                         new string(arg3.UploadId.Reverse().Take(4).ToArray())),
-                                                     arg3.PartNumber), ex);
+                                                     partRequest.BucketName, partRequest.Key, string.Format("{0}...{1}",
+                                                         new string(partRequest.UploadId.Take(4).ToArray()),
+                                                         new string(partRequest.UploadId.Reverse().Take(4).ToArray())),
+                                                     partRequest.PartNumber), ex);
                                             Destination.Logger.LogWarning(new InvalidOperationException(message, ex));
                                             Destination.Logger.LogInfo(string.Format(LocalStrings.FilePartUploadNextTryMessage1,
-                                                                                     arg3.PartNumber));
+                                                                                     partRequest.PartNumber));
                                         }
                                         Thread.Sleep(250);
                                     }
@@ -352,9 +352,9 @@ namespace Net.Tortevik.Destination.S3
                                         queue.Source.Log.Trace(
                                             string.Format
                                                 ("PutFileInPartials: uploader.OnExecuteTask error. Bucket: \"{0}\"; Key: \"{1}\"; UploadId: \"{2}\"; PartNumber: \"{3}\"",
-                                                 arg3.BucketName, arg3.Key, string.Format("{0}...{1}",
-                                                     new string(arg3.UploadId.Take(4).ToArray()),
-                                                     new string(arg3.UploadId.Reverse().Take(4).ToArray())), arg3.PartNumber),
+                                                 partRequest.BucketName, partRequest.Key, string.Format("{0}...{1}",
+                                                     new string(partRequest.UploadId.Take(4).ToArray()),
+                                                     new string(partRequest.UploadId.Reverse().Take(4).ToArray())), partRequest.PartNumber),
                                             ex);
                                         throw new DestinationException(MessageCodes.UploadFileError, message, ex, false);
                                     }
@@ -364,41 +364,41 @@ namespace Net.Tortevik.Destination.S3
                             // exception, for example when UploadPart returns null.
                             if (uploadResponse == null)
                             {
-                                throw new DestinationException(MessageCodes.UploadFileError, string.Format(LocalStrings.FilePartUploadNullResponseErrorMessage1, arg3.PartNumber), false);
+                                throw new DestinationException(MessageCodes.UploadFileError, string.Format(LocalStrings.FilePartUploadNullResponseErrorMessage1, partRequest.PartNumber), false);
                             }
 
                             var responseEtag = new PartETag(uploadResponse.PartNumber, uploadResponse.ETag);
                             return responseEtag;
                         },
-                    OnEndTask = (queue, i, arg3, arg4) =>
+                    OnEndTask = (queue, partNumber, partRequest, partETag) =>
                         {
                             // OnEndTask can run at the same time for several parts, and the list
                             // is not thread-safe, so adds go through SyncParts. The ETags arrive
                             // in completion order, not part order.
                             lock (queue.Source.SyncParts)
                             {
-                                queue.Source.UploadResponses.Add(arg4);
+                                queue.Source.UploadResponses.Add(partETag);
                                 queue.Source.Log.Trace(
                                     "PutFileInPartials: uploader.OnEndTask adding tag. Bucket: \"{0}\"; Key: \"{1}\"; UploadId: \"{2}\"; PartNumber: \"{3}\"; CurrentETagsCount: \"{4}\"",
-                                    arg3.BucketName, arg3.Key, string.Format("{0}...{1}",
-                                        new string(arg3.UploadId.Take(4).ToArray()),
-                                        new string(arg3.UploadId.Reverse().Take(4).ToArray())), arg4.PartNumber,
+                                    partRequest.BucketName, partRequest.Key, string.Format("{0}...{1}",
+                                        new string(partRequest.UploadId.Take(4).ToArray()),
+                                        new string(partRequest.UploadId.Reverse().Take(4).ToArray())), partETag.PartNumber,
                                     queue.Source.UploadResponses.Count);
                             }
                         },
-                    OnTaskError = (queue, i, arg3, arg4) =>
+                    OnTaskError = (queue, partNumber, partRequest, error) =>
                         {
                             queue.Source.Log.Trace(
                                 string.Format(
                                 "PutFileInPartials: uploader.OnTaskError cancelling the uploading. Bucket: \"{0}\"; Key: \"{1}\"; UploadId: \"{2}\"; PartNumber: \"{3}\"",
-                                arg3.BucketName, arg3.Key, string.Format("{0}...{1}",
-                                    new string(arg3.UploadId.Take(4).ToArray()),
-                                    new string(arg3.UploadId.Reverse().Take(4).ToArray())), arg3.PartNumber), arg4);
+                                partRequest.BucketName, partRequest.Key, string.Format("{0}...{1}",
+                                    new string(partRequest.UploadId.Take(4).ToArray()),
+                                    new string(partRequest.UploadId.Reverse().Take(4).ToArray())), partRequest.PartNumber), error);
                             // Cancelling stops the queue from starting more parts. The error is
                             // saved so that the waiting thread rethrows it after OnJobCompleted
                             // sets uploadFinished.
                             queue.CancelAsync();
-                            uploadError = arg4;
+                            uploadError = error;
                         },
                     OnJobCompleted = queue =>
                         {
@@ -580,26 +580,26 @@ namespace Net.Tortevik.Destination.S3
                     }
 
                     var remotePathLength = remotePath.Length;
-                    foreach (var objectX in response.S3Objects)
+                    foreach (var s3Object in response.S3Objects)
                     {
                         if (!string.IsNullOrEmpty(searchPattern))
                         {
                             // The mask is tested against the key with the configured root removed,
                             // so patterns are relative to that root. Keys outside the root are
                             // tested in full.
-                            var s3FilePath = objectX.Key.StartsWith(remotePath)
-                                                 ? objectX.Key.Remove(0, remotePathLength)
-                                                 : objectX.Key;
+                            var s3FilePath = s3Object.Key.StartsWith(remotePath)
+                                                 ? s3Object.Key.Remove(0, remotePathLength)
+                                                 : s3Object.Key;
                             var isFileFit = IsFitMask(s3FilePath, searchPattern);
                             if (isFileFit)
                             {
-                                var file = S3ObjectToRemoteFileInfo(objectX);
+                                var file = S3ObjectToRemoteFileInfo(s3Object);
                                 result.Add(file);
                             }
                         }
                         else
                         {
-                            var file = S3ObjectToRemoteFileInfo(objectX);
+                            var file = S3ObjectToRemoteFileInfo(s3Object);
                             result.Add(file);
                         }
                     }
