@@ -212,10 +212,8 @@ namespace Net.Tortevik.Destination.S3
 
         private static bool IsAdvancedSettingsChanged(S3DestinationConfiguration config)
         {
-            bool isChanged = (!String.IsNullOrEmpty(config.Path) ||
-                              (S3StorageClass)config.StorageClass != S3StorageClass.Standard);
-
-            return isChanged;
+            return !String.IsNullOrEmpty(config.Path) ||
+                   config.StorageClass != S3StorageClass.Standard;
         }
 
         /// <summary>
@@ -319,9 +317,7 @@ namespace Net.Tortevik.Destination.S3
                 // the configuration keeps its class.
                 if (comboBox.SelectedValue != null)
                 {
-                    S3StorageClass storageClass = (S3StorageClass)comboBox.SelectedValue;
-
-                    s3Configuration.StorageClass = storageClass;
+                    s3Configuration.StorageClass = (S3StorageClass)comboBox.SelectedValue;
                 }
             }
         }

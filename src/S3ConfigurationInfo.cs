@@ -16,7 +16,7 @@ namespace Net.Tortevik.Destination.S3
 
 		protected override void SetConfiguration(IDestinationConfiguration configuration)
 		{
-			((INotifyPropertyChanged)configuration).PropertyChanged += OnConfigurationPropertyChanged;
+			configuration.PropertyChanged += OnConfigurationPropertyChanged;
 			IsSet = EvaluateIsSet(configuration as S3DestinationConfiguration);
 
 		}
@@ -27,7 +27,7 @@ namespace Net.Tortevik.Destination.S3
 		/// </summary>
 		protected override void DropConfiguration(IDestinationConfiguration configuration)
 		{
-			((INotifyPropertyChanged)configuration).PropertyChanged -= OnConfigurationPropertyChanged;
+			configuration.PropertyChanged -= OnConfigurationPropertyChanged;
 
 		}
 

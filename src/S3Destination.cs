@@ -48,12 +48,11 @@ namespace Net.Tortevik.Destination.S3
 			S3DestinationConfiguration configuration = Configuration as S3DestinationConfiguration;
 			if (configuration != null)
 			{
-				string text = configuration.ConfigurationInfo.IsSet
+				return configuration.ConfigurationInfo.IsSet
 					? string.IsNullOrEmpty(configuration.Path)
 						? string.Format("S3: {0}", configuration.Bucket)
 						: string.Format("S3: {0}: {1}", configuration.Bucket, configuration.Path)
 					: LocalStrings.ConfigurationNotSetMessage;
-				return text;
 			}
 			return string.Empty;
 		}
@@ -112,7 +111,7 @@ namespace Net.Tortevik.Destination.S3
 			base.OnConfigurationChanging(configuration);
 			if (configuration != null)
 			{
-				((INotifyPropertyChanged)configuration).PropertyChanged -= OnConfigurationPropertyChanged;
+				configuration.PropertyChanged -= OnConfigurationPropertyChanged;
 			}
 		}
 
@@ -121,7 +120,7 @@ namespace Net.Tortevik.Destination.S3
 			base.OnConfigurationChanged(configuration);
 			if (configuration != null)
 			{
-				((INotifyPropertyChanged)configuration).PropertyChanged += OnConfigurationPropertyChanged;
+				configuration.PropertyChanged += OnConfigurationPropertyChanged;
 				// Text is refreshed at once, since no property change will fire for the new
 				// configuration until it is edited.
 				this.Text = EvaluateText();

@@ -59,11 +59,10 @@ namespace Net.Tortevik.Destination.S3
 
 		protected override IBackupDestination DoCreateDestination()
 		{
-			var destination = new S3Destination
+			return new S3Destination
 			{
 				Configuration = this,
 			};
-			return destination;
 		}
 
 		protected override Control CreateConfigurationControl()

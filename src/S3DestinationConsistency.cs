@@ -62,8 +62,7 @@ namespace Net.Tortevik.Destination.S3
 				}
 
 				IConsistencyMessage bucketMessage;
-				Boolean bucketIsValid = ValidateBucketName(config.Bucket, out bucketMessage);				
-				if (bucketIsValid)
+				if (ValidateBucketName(config.Bucket, out bucketMessage))
 				{
 					// Removed by code, which clears any of the five bucket messages that share
 					// ConsistencyCodeBucket.

@@ -367,8 +367,7 @@ namespace Net.Tortevik.Destination.S3
                                 throw new DestinationException(MessageCodes.UploadFileError, string.Format(LocalStrings.FilePartUploadNullResponseErrorMessage1, partRequest.PartNumber), false);
                             }
 
-                            var responseEtag = new PartETag(uploadResponse.PartNumber, uploadResponse.ETag);
-                            return responseEtag;
+                            return new PartETag(uploadResponse.PartNumber, uploadResponse.ETag);
                         },
                     OnEndTask = (queue, partNumber, partRequest, partETag) =>
                         {
@@ -590,17 +589,14 @@ namespace Net.Tortevik.Destination.S3
                             var s3FilePath = s3Object.Key.StartsWith(remotePath)
                                                  ? s3Object.Key.Remove(0, remotePathLength)
                                                  : s3Object.Key;
-                            var isFileFit = IsFitMask(s3FilePath, searchPattern);
-                            if (isFileFit)
+                            if (IsFitMask(s3FilePath, searchPattern))
                             {
-                                var file = S3ObjectToRemoteFileInfo(s3Object);
-                                result.Add(file);
+                                result.Add(S3ObjectToRemoteFileInfo(s3Object));
                             }
                         }
                         else
                         {
-                            var file = S3ObjectToRemoteFileInfo(s3Object);
-                            result.Add(file);
+                            result.Add(S3ObjectToRemoteFileInfo(s3Object));
                         }
                     }
 
@@ -646,7 +642,7 @@ namespace Net.Tortevik.Destination.S3
             // S3 stores only a last-modified time, so it fills both the created and the updated
             // timestamps.
             var dateTime = s3Obj.LastModified;
-            var result = new DefaultRemoteFileInfo
+            return new DefaultRemoteFileInfo
             {
                 Name = name,
                 Path = path,
@@ -657,8 +653,6 @@ namespace Net.Tortevik.Destination.S3
                     UpdatedDateTime = dateTime
                 }
             };
-
-            return result; 
         }
 
         protected override bool DoVerifyFile(FileInfo localFile, string remotePath, out string message)
@@ -710,14 +704,12 @@ namespace Net.Tortevik.Destination.S3
 
         private S3DestinationConfiguration GetS3Configuration()
         {
-            var config = Destination.Configuration as S3DestinationConfiguration;
-            return config;
+            return Destination.Configuration as S3DestinationConfiguration;
         }
 
         private S3DestinationConnection GetS3Connection()
         {
-            var connection = Destination.Connection as S3DestinationConnection;
-            return connection;
+            return Destination.Connection as S3DestinationConnection;
         }
 
         private static Logger Log
