@@ -171,7 +171,6 @@ namespace Net.Tortevik.Destination.Core
 
 	public class DestinationException : Exception
 	{
-		public DestinationException(int code, string message) : this(code, message, null, true) { }
 		public DestinationException(int code, string message, bool canRetry) : this(code, message, null, canRetry) { }
 		public DestinationException(int code, string message, Exception innerException) : this(code, message, innerException, true) { }
 

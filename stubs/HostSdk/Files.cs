@@ -41,8 +41,6 @@ namespace Net.Tortevik.Destination.Core
 		void UploadFile(FileInfo localFile);
 		void DeleteFile(string path);
 		bool IsFileExists(string path);
-		bool IsFolderExists(string path);
-		void CreateFolder(string path);
 		IRemoteFileInfo[] Search(string path, string mask);
 		bool VerifyFile(FileInfo localFile, string remotePath, out string message);
 	}
@@ -61,8 +59,6 @@ namespace Net.Tortevik.Destination.Core
 		public void UploadFile(FileInfo localFile) { DoUploadFile(localFile, localFile.Name); }
 		public void DeleteFile(string path) { DoDeleteFile(path); }
 		public bool IsFileExists(string path) { return DoIsFileExists(path); }
-		public bool IsFolderExists(string path) { return DoIsFolderExists(path); }
-		public void CreateFolder(string path) { DoCreateFolder(path); }
 		public IRemoteFileInfo[] Search(string path, string mask) { return DoSearch(path, mask); }
 
 		public bool VerifyFile(FileInfo localFile, string remotePath, out string message)
